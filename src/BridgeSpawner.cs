@@ -22,11 +22,11 @@ public class BridgeSpawner : MonoBehaviour {
 		for (int i = 0; i < dists.Length; i++)
 		{
 			dists[i] = transform.position.x - pool[i].GetComponent<Transform>().position.x;	
-			// A segment 60 or more units behind jumps 6*20 = 120 units along its own forward axis,
-			// since Translate defaults to local space.
+			// A segment 60 or more units behind jumps 6*20 = 120 units ahead, against the way the
+			// segments move.
 			if (dists[i]>= 60)
 			{
-				pool[i].transform.Translate(Vector3.forward*6*20);
+				pool[i].transform.Translate(Vector3.right*6*20);
 			}
 		}
 	}
