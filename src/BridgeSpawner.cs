@@ -13,7 +13,7 @@ public class BridgeSpawner : MonoBehaviour {
 		for (int i = 0; i < pool.Length; i++)
 		{
 			// Segment i starts 6*i units left of the spawner, so the 30 segments span 180 units.
-			pool[i] = (GameObject) Instantiate(prefab_bridge, transform.position + (Vector3.left*6*i), transform.rotation);
+			pool[i] = Instantiate(prefab_bridge, transform.position + (Vector3.left*6*i), transform.rotation);
 			pool[i].GetComponent<PlatformController>().pig = pig;
 		}
 	}

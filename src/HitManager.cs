@@ -36,7 +36,7 @@ public class HitManager : MonoBehaviour {
 			// Speed never stays at zero or below; it floors at 0.01.
 			if (sm.speed <= 0) // lower bound
 			{
-				sm.speed = (float) 0.01;
+				sm.speed = 0.01f;
 			}
 			
 			hp -= op.HitDamage;

@@ -17,7 +17,7 @@ public class ObstacleProperties : MonoBehaviour {
 
 	public void enableKillSequence()
 	{
-			Destroy(gameObject, (float) DestroyDelay);
+			Destroy(gameObject, DestroyDelay);
 	}
 	
 	public void naturalDespawn()

@@ -20,7 +20,7 @@ public class ObstacleSpawner : MonoBehaviour {
 	void FixedUpdate ()
 	{
 		// Score divided by 40 raises the per-thousand chance, so a score of 200 adds 5.
-		internalDifficultyComponent = (uint)(pig.GetComponent<ScoreCounter>().score/40);
+		internalDifficultyComponent = pig.GetComponent<ScoreCounter>().score/40;
 		if (pig.GetComponent<StateMachine>().gameRunning)
 		{
 			// Up to three tries per physics step, with at most two spawns and one per lane.
@@ -34,7 +34,7 @@ public class ObstacleSpawner : MonoBehaviour {
 					{
 						Debug.Log("Instantiated at Track " + track.ToString());
 						// Lanes 0, 1 and 2 sit at offsets -1, 0 and +1 along world forward.
-						GameObject ob = (GameObject)Instantiate(pool[Random.Range(0, pool.Length)], transform.position + (Vector3.forward*(track-1)) ,transform.rotation);
+						GameObject ob = Instantiate(pool[Random.Range(0, pool.Length)], transform.position + (Vector3.forward*(track-1)) ,transform.rotation);
 						ob.GetComponent<PlatformController>().pig = gameObject.GetComponent<BridgeSpawner>().pig;
 						spawnCountThisUpdate+=1;
 						switch(track)

@@ -17,7 +17,7 @@ public class VignetteIntensityController : MonoBehaviour
     void Update()
     {
         // Health 100 gives intensity 0, health 25 gives 0.75, and health 0 or below gives 1.
-        settings.intensity = -Mathf.Clamp(Mathf.Clamp((float)hm.hp, 0f, 100f) / 100.0f, 0, 1) + 1;
+        settings.intensity = -Mathf.Clamp(Mathf.Clamp(hm.hp, 0f, 100f) / 100.0f, 0, 1) + 1;
         profile.vignette.settings = settings;
     }
 }

@@ -61,14 +61,14 @@ namespace UnityEngine
 
 	public class Object
 	{
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			GameObject copy = new GameObject();
-			copy.components = ((GameObject)original).components.ConvertAll(c => (Component)c.MemberwiseClone());
+			copy.components = (original as GameObject).components.ConvertAll(c => (Component)c.MemberwiseClone());
 			copy.components.ForEach(c => c.gameObject = copy);
 			copy.transform = copy.GetComponent<Transform>();
 			copy.transform.position = position;
-			return copy;
+			return copy as T;
 		}
 
 		public static void Destroy(Object obj, float t)
