@@ -13,8 +13,7 @@ public class HitManager : MonoBehaviour {
 	
 	void OnCollisionEnter(Collision collision)
 	{	
-		GameObject other = collision.gameObject;
-		ObstacleProperties op = other.GetComponent<ObstacleProperties>();
+		ObstacleProperties op = collision.gameObject.GetComponent<ObstacleProperties>();
 		if (  (op != null) && !op.alreadyHit  )
 		{
 			if (sm.jumping && op.skipByJumping == true)

@@ -27,7 +27,7 @@ public class ObstacleSpawner : MonoBehaviour {
 			for (uint i = 0; i < 3;i++)
 			{
 				// The roll runs from 0 to 999, so a chance of c per thousand passes c times in 1000.
-				if (Random.Range(0,1000) < (spawnChancePerThousand+internalDifficultyComponent) && spawnCountThisUpdate < 2+0)
+				if (Random.Range(0,1000) < (spawnChancePerThousand+internalDifficultyComponent) && spawnCountThisUpdate < 2)
 				{
 					track = Random.Range(0, 3);
 					if (track == 0 && t0taken == false  || track == 1 && t1taken == false ||track == 2 && t2taken == false)
